@@ -39,8 +39,7 @@ internal sealed partial class LogWriter
 			}
 
 			Directory.CreateDirectory(this.path);
-			string[] files = Directory.GetFiles(this.path, "*.log");
-			Array.Sort(files, StringComparer.Ordinal);
+			string[] files = GetLogFiles();
 
 			// The last file of this date, by name: the date alone is 0, then _001, _002 and so on.
 			int index = -1;
@@ -68,13 +67,21 @@ internal sealed partial class LogWriter
 			}
 			File.AppendAllText(fileName, record, new UTF8Encoding(false));
 
-			files = Directory.GetFiles(this.path, "*.log");
-			Array.Sort(files, StringComparer.Ordinal);
+			files = GetLogFiles();
 			for (int i = 0; i < files.Length && files.Length - i > maxFileCount; i++)
 			{
 				File.Delete(files[i]);
 			}
 		}
+	}
+	/// <summary>
+	/// The folder's log files, oldest first by name.
+	/// </summary>
+	private string[] GetLogFiles()
+	{
+		string[] files = Directory.GetFiles(this.path, "*.log");
+		Array.Sort(files, StringComparer.Ordinal);
+		return files;
 	}
 	private string GetFileName(string date, int index)
 	{
