@@ -153,19 +153,16 @@ namespace LantaZo.Logging
         }
         #endregion
         #region Max file count
-        /// <summary>
-        /// This field backs MaxFileCount, despite its name.
-        /// </summary>
-        private int fileFlushPeriod;
+        private int maxFileCount;
         internal int MaxFileCount
         {
             get
             {
-                return this.fileFlushPeriod;
+                return this.maxFileCount;
             }
             set
             {
-                fileFlushPeriod = value;
+                maxFileCount = value;
             }
         }
         #endregion
