@@ -80,16 +80,16 @@ namespace LantaZo.Logging
         LogWriter logEventQueue;
 
         #region Error enabled
-        private bool enableLogging;
+        private bool logErrorEvents;
         internal bool ErrorEnabled
         {
             get
             {
-                return this.enableLogging;
+                return this.logErrorEvents;
             }
             set
             {
-                enableLogging = value;
+                logErrorEvents = value;
             }
         }
         #endregion
