@@ -77,7 +77,7 @@ namespace LantaZo.Logging
     {
         #region Logger
 
-        LogWriter logEventQueue;
+        LogWriter logWriter;
 
         #region Error enabled
         private bool logErrorEvents;
@@ -187,7 +187,7 @@ namespace LantaZo.Logging
             // assigned below. Anything the LogWriter constructor reads from the logger sees null
             // and 0 for those, not the configured values. Keep that in mind before reordering
             // these steps.
-            logEventQueue = new LogWriter(
+            logWriter = new LogWriter(
                 this,
                 Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), @"LantaZo\Logs")
                 );
@@ -361,15 +361,15 @@ namespace LantaZo.Logging
         #endregion
         /// <summary>
         /// Log itself never checks the level switches. Every public overload must test its switch
-        /// before calling here, or disabled messages will be queued.
+        /// before calling here, or disabled messages will be written.
         /// </summary>
         void Log(Level level, string message, object[] args, Exception exception)
         {
             // Building the LogEvent only here, after the caller's switch test, means a disabled
             // level costs no allocation. Once a writer exists, the event is handed to it without
             // further filtering.
-            if (logEventQueue!=null)
-                logEventQueue.Add(new LogEvent(level , message , args , exception ));
+            if (logWriter!=null)
+                logWriter.Add(new LogEvent(level , message , args , exception ));
         }
 
         #endregion
